@@ -64,7 +64,7 @@ public class MoveCamera : MonoBehaviour {
 			}
 		}
 		else if (_moveLeft) {
-			if (movedLeft > targetRightLimit) {
+			if (movedLeft > -targetRightLimit) {
 				movedLeft-=Time.deltaTime * moveSpeed;
 				camera.transform.Translate(Vector3.left * Time.deltaTime * moveSpeed, Space.World);
 			
@@ -85,7 +85,7 @@ public class MoveCamera : MonoBehaviour {
         }
         if (_moveDown)
         {
-            if (movedForward > targetBackwardLimit)
+            if (movedForward > -targetBackwardLimit)
             {
                 float mod = 0.1f;
                 movedForward -= mod;

@@ -23,7 +23,7 @@ public class MoveTowardsTarget : MonoBehaviour {
 		// Its own height is kept, so it follows only in X and Z.
 		compareTo.y = transform.position.y;
 		
-		if (Vector3.Distance(compareTo, targetTransform.position) > deadZone) {
+		if (Vector3.Distance(compareTo, transform.position) > deadZone) {
 			
 			// Each frame covers speed * deltaTime of the remaining gap, e.g. 2 * 0.02 = 4%, easing
 			// in as it nears.
