@@ -83,7 +83,7 @@ public class Card : MonoBehaviour {
 			_rotationEulerAnglesZbegin = rotationEulerAnglesZ;
 			
 			// Example: at z=30 the card must turn at least 150 degrees; at z=200, at least 160.
-			if (rotationEulerAnglesZ < 180)
+			if (rotationEulerAnglesZ <= 160)
 			{
 				_needsToRotateAtLeast = 180 - rotationEulerAnglesZ;
 			}

@@ -16,9 +16,9 @@ public class Debugger : MonoBehaviour {
 		// Suffix is the last five digits of whole seconds since a fixed UTC start, e.g. 12345678
 		// gives ".45678"; this needs at least five digits.
 		System.DateTime epochStart = new System.DateTime(2014, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
-		float epoch = (float)(System.DateTime.UtcNow - epochStart).TotalSeconds;
+		double epoch = (System.DateTime.UtcNow - epochStart).TotalSeconds;
 		
-		int epochInt = Mathf.FloorToInt(epoch);
+		int epochInt = (int)System.Math.Floor(epoch);
 		string epochStr = epochInt.ToString();
 		
 		version = version + "." + epochStr.Remove(0, epochStr.Length - 5);

@@ -291,6 +291,7 @@ public class MoveCard : MonoBehaviour {
 	/// </summary>
 	void statePickedUpObject() {
 		if (_touchCount == 2) {
+			deselectGameObject();
 			changeState(STATE_START_ZOOMING);
 		}
 			

@@ -75,6 +75,11 @@ public class JobTests {
 		Near(dropped.x, dropped.y, dropped.z, At("Card3"));
 		Do("mouse 490 157", "down 0", "frames 2");
 		Assert.Equal(1.0f, At("SodaCan").y, 0.01f);
+		// A second button before the hold starts zooms and drops what was just picked up.
+		Vector3 can = At("SodaCan");
+		Do("down 1", "frames 3", "up 0", "up 1", "frames 1", "mouse 300 450", "down 0", "frames 2");
+		Assert.False(Find("SodaCan").rigidbody.IsSleeping());
+		Assert.Equal(can, At("SodaCan"));
 	}
 
 	[Fact]

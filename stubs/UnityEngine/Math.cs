@@ -114,10 +114,6 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float Deg2Rad = MathF.PI / 180f;
-
-		public static int FloorToInt(float f) {
-			return (int)MathF.Floor(f);
-		}
 	}
 
 	public static class Random {
