@@ -549,16 +549,16 @@ public class MoveCard : MonoBehaviour {
 			
 			Ray ray = Camera.main.ScreenPointToRay(nextPointerPosition);
 			
-			//find positioning on table
-			int tableLayer = (1 << 9);
+			//is the pointer over the record player
+			int recordPlayerLayer = (1 << 9);
 			
 			bool hitRecordPlayer = false;
 			
-			RaycastHit tableHit;
-			if (Physics.Raycast(ray, out tableHit, 100.0f,tableLayer))
+			RaycastHit recordPlayerHit;
+			if (Physics.Raycast(ray, out recordPlayerHit, 100.0f,recordPlayerLayer))
 			{
 				
-				if (tableHit.transform.gameObject.tag.Equals("RecordPlayer")) {
+				if (recordPlayerHit.transform.gameObject.tag.Equals("RecordPlayer")) {
 					
 					hitRecordPlayer = true;
 				}
@@ -571,12 +571,12 @@ public class MoveCard : MonoBehaviour {
 			
 			
 			//only hit the table
-			int someLayer = (1 << 8);
+			int tableLayer = (1 << 8);
 			
 			
 			
 			RaycastHit hit;
-			if (Physics.Raycast(ray, out hit, 100.0f,someLayer) && _currentGameObject != null && _currentGameObject.tag.Equals("CanBeManipulated"))
+			if (Physics.Raycast(ray, out hit, 100.0f,tableLayer) && _currentGameObject != null && _currentGameObject.tag.Equals("CanBeManipulated"))
 			{
 				float modY = hit.point.y;
 				
