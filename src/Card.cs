@@ -58,7 +58,7 @@ public class Card : MonoBehaviour {
 			}
 			
 			
-		Debug.Log("playing...".ToString() + tag + "... counter:" + _counter++);
+		Debug.Log("playing..." + tag + "... counter:" + _counter++);
 	}
 	
 	void doShake(bool flag) {

@@ -202,15 +202,12 @@ public class MoveCard : MonoBehaviour {
 					if(hit.transform.GetComponent<Card>().canBeShuffled) {
 						Transform currentTransform = hit.transform;
 						
-						float random = Random.value * 3.0f + 1.0f;
-						
 						targetY += 0.07f;
-						random = targetY;
 						
 						
 						
-						currentTransform.position = new Vector3(currentTransform.position.x,random, currentTransform.position.z);
-						currentTransform.position.Set(currentTransform.position.x,random,currentTransform.position.z);
+						currentTransform.position = new Vector3(currentTransform.position.x,targetY, currentTransform.position.z);
+						currentTransform.position.Set(currentTransform.position.x,targetY,currentTransform.position.z);
 						
 						
 						currentTransform.gameObject.SendMessage("doShake", true);
@@ -539,8 +536,7 @@ public class MoveCard : MonoBehaviour {
 			Vector2 nextPointerPosition;
 			
 			if (Input.touchCount > 0) {
-				Touch nextTouch = Input.GetTouch(0);
-				nextPointerPosition = nextTouch.position;
+				nextPointerPosition = Input.GetTouch(0).position;
 			}
 			else {
 				nextPointerPosition = Input.mousePosition;

@@ -119,8 +119,6 @@ namespace UnityEngine {
 	public static class Random {
 		private static readonly System.Random generator = new System.Random();
 
-		public static float value { get { return (float)generator.NextDouble(); } }
-
 		/// <summary>
 		/// From min up to but not including max.
 		/// </summary>
